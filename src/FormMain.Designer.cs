@@ -194,6 +194,7 @@ namespace ImageComparer
             this.pictureBox1.SizeMode = PictureBoxSizeMode.Zoom;
             this.pictureBox1.TabIndex = 11;
             this.pictureBox1.TabStop = false;
+            this.pictureBox1.WaitOnLoad = true;
             // 
             // pictureBox2
             // 
@@ -204,6 +205,7 @@ namespace ImageComparer
             this.pictureBox2.SizeMode = PictureBoxSizeMode.Zoom;
             this.pictureBox2.TabIndex = 12;
             this.pictureBox2.TabStop = false;
+            this.pictureBox2.WaitOnLoad = true;
             // 
             // pictureBox3
             // 
