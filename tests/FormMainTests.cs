@@ -58,7 +58,7 @@ namespace ImageComparer.Tests
         {
             OnUiThread(() =>
             {
-                System.Windows.Forms.Timer timer = Answer(f =>
+                Answer(f =>
                 {
                     // The folder dialog's form knows the FolderBrowserDialog that shows it.
                     if (f.GetType().Name != "DialogForm") return false;
@@ -67,7 +67,6 @@ namespace ImageComparer.Tests
                     return true;
                 });
                 form.buttonPath.PerformClick();
-                timer.Dispose();
                 Assert.Equal(root, form.textBox1.Text);
             });
         }
@@ -78,7 +77,7 @@ namespace ImageComparer.Tests
             OnUiThread(() =>
             {
                 CompareAndWait(root);
-                Assert.Equal(new[] { "a.jpg", "b.jpg" }, Names(form.checkedListBoxFiles).Concat(Names(form.checkedListBoxSimilarFiles)).OrderBy(n => n));
+                Assert.Equal(new[] { "a.jpg", "b.jpg" }, PairedNames().OrderBy(n => n));
                 Assert.Equal("4 images compared. Found 1 similar images.", form.toolStripStatusLabel3.Text);
                 Assert.True(form.buttonDelete.Enabled);
 
@@ -95,7 +94,7 @@ namespace ImageComparer.Tests
             {
                 Find<RadioButton>("radioButtonPixels").Checked = true;
                 CompareAndWait(root);
-                List<string> paired = Names(form.checkedListBoxFiles).Concat(Names(form.checkedListBoxSimilarFiles)).ToList();
+                List<string> paired = PairedNames().ToList();
                 Assert.Contains("d.jpg", paired);
                 Assert.DoesNotContain("c.jpg", paired);
             });
@@ -108,7 +107,7 @@ namespace ImageComparer.Tests
             {
                 form.checkBox1.Checked = true;
                 CompareAndWait(root);
-                Assert.Contains("e.jpg", Names(form.checkedListBoxFiles).Concat(Names(form.checkedListBoxSimilarFiles)));
+                Assert.Contains("e.jpg", PairedNames());
                 Assert.Equal("5 images compared. Found 2 similar images.", form.toolStripStatusLabel3.Text);
             });
         }
@@ -319,7 +318,7 @@ namespace ImageComparer.Tests
         /// <summary>
         /// Starts a timer that hands each other open form to answer until it answers one.
         /// </summary>
-        private System.Windows.Forms.Timer Answer(Func<Form, bool> answer)
+        private void Answer(Func<Form, bool> answer)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
             timer.Tick += (s, e) =>
@@ -329,7 +328,6 @@ namespace ImageComparer.Tests
             };
             form.Disposed += (s, e) => timer.Dispose();
             timer.Start();
-            return timer;
         }
 
         /// <summary>
@@ -346,9 +344,12 @@ namespace ImageComparer.Tests
             return (T)form.Controls.Find(name, true).Single();
         }
 
-        private static IEnumerable<string> Names(CheckedListBox list)
+        /// <summary>
+        /// The file names in both lists.
+        /// </summary>
+        private IEnumerable<string> PairedNames()
         {
-            return list.Items.Cast<string>().Select(Path.GetFileName);
+            return form.checkedListBoxFiles.Items.Cast<string>().Concat(form.checkedListBoxSimilarFiles.Items.Cast<string>()).Select(Path.GetFileName);
         }
 
         private static void PumpUntil(Func<bool> done)
