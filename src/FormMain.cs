@@ -182,7 +182,16 @@ namespace ImageComparer
         //! PS logo was clicked. Execute new url.
         private void OnClick(object sender, EventArgs e)
         {
-            Process.Start("http://pl.pokerstrategy.com/#REFERRAL_ID");
+            string address = "http://pl.pokerstrategy.com/#REFERRAL_ID";
+            try
+            {
+                Process.Start(address);
+            }
+            catch (Win32Exception)
+            {
+                // Some Mono releases never hand an address to the desktop's opener, so hand it on here.
+                Process.Start("xdg-open", address);
+            }
         }
 
         //! BackgroundWorker1 DoWork event. Starts comparison.

@@ -241,6 +241,30 @@ namespace ImageComparer.Tests
             });
         }
 
+        [Fact]
+        public void ClickingTheLogoHandsItsAddressToTheOpenerAndKeepsTheFormOpen()
+        {
+            string log = Path.Combine(root, "xdg-open.log");
+            string stubs = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "..", "stubs"));
+            string path = Environment.GetEnvironmentVariable("PATH");
+            Environment.SetEnvironmentVariable("XDG_OPEN_LOG", log);
+            Environment.SetEnvironmentVariable("PATH", stubs + Path.PathSeparator + path);
+            try
+            {
+                OnUiThread(() =>
+                {
+                    typeof(Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Find<PictureBox>("pictureBox3"), new object[] { EventArgs.Empty });
+                    PumpUntil(() => File.Exists(log) && File.ReadAllLines(log).Contains("http://pl.pokerstrategy.com/#REFERRAL_ID"));
+                    Assert.True(form.Visible);
+                });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("XDG_OPEN_LOG", null);
+            }
+        }
+
         /// <summary>
         /// Mono's WinForms posts every worker report to the first thread that made a control, so
         /// all tests run on one STA thread.
