@@ -254,8 +254,8 @@ namespace ImageComparer
         {
             // FileMode.Open throws if either file is missing, and the exception propagates to
             // StartCompare.
-            using (FileStream image1 = new FileStream(inImage1Path, FileMode.Open))
-            using (FileStream image2 = new FileStream(inImage2Path, FileMode.Open))
+            using (FileStream image1 = new FileStream(inImage1Path, FileMode.Open, FileAccess.Read))
+            using (FileStream image2 = new FileStream(inImage2Path, FileMode.Open, FileAccess.Read))
             {
                 // Files of different length are unequal without reading their contents.
                 if (image1.Length.Equals(image2.Length))

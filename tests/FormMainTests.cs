@@ -76,7 +76,11 @@ namespace ImageComparer.Tests
         {
             OnUiThread(() =>
             {
-                CompareAndWait(root);
+                // A file that another program has open for reading is still compared; an error box
+                // is closed so that the asserts below report it.
+                AnswerBox("OK");
+                using (File.OpenRead(Path.Combine(root, "a.jpg")))
+                    CompareAndWait(root);
                 Assert.Equal(new[] { "a.jpg", "b.jpg" }, PairedNames().OrderBy(n => n));
                 Assert.Equal("4 images compared. Found 1 similar images.", form.toolStripStatusLabel3.Text);
                 Assert.True(form.buttonDelete.Enabled);
