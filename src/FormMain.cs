@@ -26,8 +26,8 @@ namespace ImageComparer
             try
             {
                 FolderBrowserDialog fbDialog = new FolderBrowserDialog();
-                fbDialog.ShowDialog();
-                this.textBox1.Text = fbDialog.SelectedPath;
+                if (fbDialog.ShowDialog() == DialogResult.OK)
+                    this.textBox1.Text = fbDialog.SelectedPath;
             }
             catch (Exception exc)
             {
@@ -104,9 +104,9 @@ namespace ImageComparer
         //! Pictures in both galleries were chosen, so unsure to load images.
         private void LoadImages()
         {
-            // An empty selection gives null here, and LoadAsync then loads nothing for that box.
-            this.pictureBox1.LoadAsync(this.checkedListBoxFiles.SelectedItem as string);
-            this.pictureBox2.LoadAsync(this.checkedListBoxSimilarFiles.SelectedItem as string);
+            // An empty selection gives null here, which clears that box's picture.
+            this.pictureBox1.ImageLocation = this.checkedListBoxFiles.SelectedItem as string;
+            this.pictureBox2.ImageLocation = this.checkedListBoxSimilarFiles.SelectedItem as string;
         }
 
         //! Delete button clicked. Deletes all checked items.

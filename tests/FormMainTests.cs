@@ -163,6 +163,11 @@ namespace ImageComparer.Tests
                 form.checkedListBoxFiles.SelectedIndex = 0;
                 Assert.Equal(0, form.checkedListBoxSimilarFiles.SelectedIndex);
                 PumpUntil(() => Find<PictureBox>("pictureBox1").Image != null && Find<PictureBox>("pictureBox2").Image != null);
+
+                // No selected row leaves no picture in either box.
+                form.checkedListBoxFiles.SelectedIndex = -1;
+                Assert.Null(Find<PictureBox>("pictureBox1").Image);
+                Assert.Null(Find<PictureBox>("pictureBox2").Image);
             });
         }
 
