@@ -197,8 +197,7 @@ namespace ImageComparer
         //! BackgroundWorker1 DoWork event. Starts comparison.
         private void DoWork(object sender, DoWorkEventArgs e)
         {
-            Comparer loadInfo = e.Argument as Comparer;
-            loadInfo.StartCompare();
+            (e.Argument as Comparer).StartCompare();
         }
 
         //! Implements ProgressChange event handler.
@@ -229,8 +228,7 @@ namespace ImageComparer
                 }
 
                 // Keys and values go in together, so row i of both lists is always the same pair.
-                List<KeyValuePair<string, string>> kvs = _e.similarImagesPaths.ToList();
-                kvs.ForEach(_kv =>
+                _e.similarImagesPaths.ToList().ForEach(_kv =>
                 {
                     this.checkedListBoxFiles.Items.Add(_kv.Key);
                     this.checkedListBoxSimilarFiles.Items.Add(_kv.Value);
